@@ -6,20 +6,24 @@ using Xunit;
 
 public class NetctrlTests
 {
+    delegate bool RowReader(int num, ref int l_addr, ref int l_port, ref int r_addr, ref int r_port, ref int st);
+
     // Rows of a fresh snapshot as "local_ip:port remote_ip:port STATE", with their indexes.
-    static Dictionary<string, int> TcpRows()
+    static Dictionary<string, int> Rows(System.Func<int> snapshot, RowReader read)
     {
         var rows = new Dictionary<string, int>();
-        int n = netctrl.gettcp_tb();
+        int n = snapshot();
         int la = 0, lp = 0, ra = 0, rp = 0, st = 0;
         for (int i = 0; i < n; i++)
         {
-            Assert.True(netctrl.get_info(i, ref la, ref lp, ref ra, ref rp, ref st));
+            Assert.True(read(i, ref la, ref lp, ref ra, ref rp, ref st));
             rows[$"{netctrl.cip_b_to_str(la).Trim()}:{lp} {netctrl.cip_b_to_str(ra).Trim()}:{rp} {netctrl.get_st(st)}"] = i;
         }
-        Assert.False(netctrl.get_info(n, ref la, ref lp, ref ra, ref rp, ref st));
+        Assert.False(read(n, ref la, ref lp, ref ra, ref rp, ref st));
         return rows;
     }
+
+    static Dictionary<string, int> TcpRows() { return Rows(netctrl.gettcp_tb, netctrl.get_info); }
 
     [Fact]
     public void TcpTable_ShowsListenerAndConnection_AndDelTcpClosesIt()
@@ -49,15 +53,7 @@ public class NetctrlTests
         using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
         {
             int port = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
-            int n = netctrl.getudp_tb(), la = 0, lp = 0, ra = 0, rp = 0, st = 0;
-            bool found = false;
-            for (int i = 0; i < n; i++)
-            {
-                Assert.True(netctrl.get_udp_info(i, ref la, ref lp, ref ra, ref rp, ref st));
-                found |= netctrl.cip_b_to_str(la) == "127.0.0.1 " && lp == port && netctrl.get_st(st) == "CLOSED";
-            }
-            Assert.True(found);
-            Assert.False(netctrl.get_udp_info(n, ref la, ref lp, ref ra, ref rp, ref st));
+            Assert.Contains($"127.0.0.1:{port} 0.0.0.0:0 CLOSED", Rows(netctrl.getudp_tb, netctrl.get_udp_info).Keys);
         }
     }
 }
