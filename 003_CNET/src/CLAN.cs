@@ -23,19 +23,22 @@ namespace CNET
             IPAddress[] addrs = Dns.GetHostByName(Dns.GetHostName()).AddressList;
             for (int i = 0; i < addrs.Length; i++)
             {
-                ipAddress += addrs[i].ToString();
+                ipAddress += (i > 0 ? ";" : "") + addrs[i].ToString();
             }
             ManagementClass mc;
             mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
             ManagementObjectCollection moc;
-            try { moc = mc.GetInstances(); } catch (Exception) { hostinfo.IPAddress = "0.0.0.0"; return hostinfo; }
+            try { moc = mc.GetInstances(); } catch (Exception) { mc.Dispose(); hostinfo.IPAddress = "0.0.0.0"; return hostinfo; }
             foreach (ManagementObject mo in moc)
             {
                 // If several adapters are IP-enabled, the last one's MAC is kept; with none, Mac
                 // is empty.
                 if (mo["IPEnabled"].ToString() == "True")
                     macAddress = mo["MacAddress"].ToString();
+                mo.Dispose();
             }
+            moc.Dispose();
+            mc.Dispose();
             hostinfo.IPAddress = ipAddress;
             hostinfo.Mac = macAddress;
             return hostinfo;

@@ -1,5 +1,6 @@
 // Stand-in for WMI (System.Management), which this machine lacks: only what CNET.CLAN calls.
-// Win32_NetworkAdapterConfiguration is answered from the real network adapters.
+// Win32_NetworkAdapterConfiguration is answered from the real network adapters; these objects hold
+// nothing native, so Dispose has nothing to release.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,7 @@ using System.Net.Sockets;
 
 namespace System.Management
 {
-    public class ManagementClass
+    public class ManagementClass : IDisposable
     {
         private readonly string path;
 
@@ -29,18 +30,22 @@ namespace System.Management
             }
             return new ManagementObjectCollection(list);
         }
+
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> items;
         internal ManagementObjectCollection(List<ManagementObject> items) { this.items = items; }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        public void Dispose() { }
     }
 
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         internal readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public object this[string name] { get { return props[name]; } }
+        public void Dispose() { }
     }
 }
