@@ -10,7 +10,7 @@ namespace Diff
         public String add_cmp()
         {
             String result = "";
-            String k = "";
+            String separator = "";
             bool flag = false ;
             // Array Equals compares references, so the early empty result happens only when both
             // fields hold the same array. Equal contents still go through the loop.
@@ -29,11 +29,11 @@ namespace Diff
                     }
                     if (!flag)
                     {
-                        // k is empty before the first hit and ";" after it. For example, Right
-                        // {a,b,c} with Left {b} gives "a;c". A repeated unmatched entry appears
+                        // separator is empty before the first hit and ";" after it. For example,
+                        // Right {a,b,c} with Left {b} gives "a;c". A repeated unmatched entry appears
                         // each time.
-                        result = result + k + Right[i];
-                        k = ";";
+                        result = result + separator + Right[i];
+                        separator = ";";
                     }
                     // Reset for each entry; otherwise one match would mark every later entry as
                     // found.
@@ -48,7 +48,7 @@ namespace Diff
         public String del_cmp()
         {
             String result = "";
-            String k = "";
+            String separator = "";
             bool flag = false;
             if (!Left.Equals(Right))
             {
@@ -64,8 +64,8 @@ namespace Diff
                     }
                     if (!flag)
                     {
-                        result = result + k + Left[i];
-                        k = ";";
+                        result = result + separator + Left[i];
+                        separator = ";";
                     }
                     flag = false;
                 }

@@ -99,16 +99,16 @@ namespace Diff
         {
             Tb_Fill_ADD();
 
-            ArrayList temp = new ArrayList();
+            ArrayList result = new ArrayList();
             for (int i = 0; i < Table.Rows.Count; i++)
             {
                 // Results follow insertion order. Duplicates within B collapse to their first
                 // occurrence.
-                if(  Table.Rows[i]["class"].ToString() == "2" ) temp.Add(Table.Rows[i]["content"]);
+                if(  Table.Rows[i]["class"].ToString() == "2" ) result.Add(Table.Rows[i]["content"]);
      
             }
 
-            return temp;
+            return result;
         }
 
         //A中不在B里的部分
@@ -116,15 +116,15 @@ namespace Diff
         {   
              Tb_Fill_DEL();
 
-            ArrayList temp = new ArrayList();
+            ArrayList result = new ArrayList();
             for (int i = 0; i < Table.Rows.Count; i++)
             {
 
-                if (Table.Rows[i]["class"].ToString() == "2") temp.Add(Table.Rows[i]["content"]);
+                if (Table.Rows[i]["class"].ToString() == "2") result.Add(Table.Rows[i]["content"]);
 
             }
 
-             return temp;
+             return result;
         }
         public void Clear_AB()
         {

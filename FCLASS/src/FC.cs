@@ -35,10 +35,10 @@ namespace FCLASS
             }
             // Throws if table n1 is missing, has no rows or lacks column n2; a DBNull value gives
             // an empty string.
-            string pp = xmls.Tables[n1].Rows[0][n2].ToString();
-            if (pp == null)
+            string value = xmls.Tables[n1].Rows[0][n2].ToString();
+            if (value == null)
                 return "";
-            return pp;
+            return value;
         }
 
          /// <summary>
